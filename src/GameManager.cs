@@ -220,7 +220,7 @@ public class GameManager : MonoBehaviour
        
         if (UserDataManager.instance != null)
         {
-            UserDataManager.instance.SetScore(0);
+            UserDataManager.instance.SetScore(UserDataManager.instance.Score + 1);
         }
 
         if(instance != null)
