@@ -6,10 +6,7 @@ public class PinMovmentScript : MonoBehaviour
     [SerializeField]
     private float speed = 20;
 
-    private PinModel PinModel
-    {
-        get { return GameManager.instance.PinsList.Find(pin => pin.Pin_go == gameObject); }
-    }
+    private PinModel PinModel => GameManager.instance.PinsList.Find(pin => pin.Pin_go == gameObject);
 
     public void FirePin()
     {
@@ -23,10 +20,7 @@ public class PinMovmentScript : MonoBehaviour
         PinModel.Pin_rb.velocity = new Vector2(0, -speed);
     }
 
-    /// <summary>
-    /// Only the flying pin reacts. On the circle it sticks there; on anything else, the head of a pin
-    /// already in the circle, it stops flying.
-    /// </summary>
+    // Only the flying pin reacts: it sticks in the circle, and stops on anything else, a pin's head.
     private void OnTriggerEnter2D(Collider2D target)
     {
         if (!PinModel.IsMovingForward)

@@ -5,15 +5,10 @@ public class UserDataManager : MonoBehaviour
     public static UserDataManager instance;
 
     public int Score { get; set; }
-
     public int HighScore { get; set; }
-
     public int Gold { get; set; }
-
     public int Lives { get; set; }
-
     public int DeathCount { get; set; }
-
     public OptionsModel GameOptions { get; set; }
 
     void Awake()
@@ -36,9 +31,7 @@ public class UserDataManager : MonoBehaviour
         HighScore = PlayerPrefs.GetInt("HighScore");
     }
 
-    /// <summary>
-    /// A new run: no score, 2 lives and no deaths.
-    /// </summary>
+    // A new run: no score, 2 lives and no deaths.
     public static void ResetData()
     {
         instance.Score = 0;
@@ -61,9 +54,7 @@ public class UserDataManager : MonoBehaviour
         Lives--;
     }
 
-    /// <summary>
-    /// A life given after a death also lets play go on with the pin that struck, the last one fired.
-    /// </summary>
+    // A life given after a death also lets play go on with the pin that struck, the last one fired.
     public void AddLife()
     {
         Lives++;

@@ -2,28 +2,24 @@
 // that the start chose, by default an ad watched to the end.
 using System;
 
-namespace UnityEngine.Advertisements
+namespace UnityEngine.Advertisements;
+
+public enum ShowResult { Failed, Skipped, Finished }
+
+public class ShowOptions { public Action<ShowResult> resultCallback; }
+
+public static class Advertisement
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    // How the next ad ends: the start sets it, and each ad puts it back to Finished.
+    public static ShowResult nextResult = ShowResult.Finished;
 
-    public class ShowOptions
+    public static void Initialize(string gameId) => Console.WriteLine("(ads initialized for " + gameId + ")");
+
+    public static void Show(string placementId, ShowOptions showOptions)
     {
-        public Action<ShowResult> resultCallback { get; set; }
-    }
-
-    public static class Advertisement
-    {
-        /// <summary>How the next ad ends: the start sets it, and each ad puts it back to Finished.</summary>
-        public static ShowResult nextResult = ShowResult.Finished;
-
-        public static void Initialize(string gameId) => Console.WriteLine("(ads initialized for " + gameId + ")");
-
-        public static void Show(string placementId, ShowOptions showOptions)
-        {
-            var result = nextResult;
-            nextResult = ShowResult.Finished;
-            Console.WriteLine("(ad " + placementId + ": " + result + ")");
-            showOptions.resultCallback(result);
-        }
+        var result = nextResult;
+        nextResult = ShowResult.Finished;
+        Console.WriteLine("(ad " + placementId + ": " + result + ")");
+        showOptions.resultCallback(result);
     }
 }

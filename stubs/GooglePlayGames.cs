@@ -2,36 +2,29 @@
 // Each report is printed, and succeeds only for a signed-in player.
 using System;
 
-namespace GooglePlayGames
+namespace GooglePlayGames;
+
+public class PlayGamesPlatform
 {
-    public class PlayGamesPlatform
+    public static PlayGamesPlatform Instance { get; } = new();
+    public LocalUser localUser { get; } = new();
+
+    public void ReportProgress(string achievementID, double progress, Action<bool> callback) =>
+        Report("achievement " + achievementID + ": " + progress + "%", callback);
+
+    public void ReportScore(long score, string board, Action<bool> callback) => Report("score " + score + " on " + board, callback);
+
+    void Report(string report, Action<bool> callback)
     {
-        public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
-
-        public PlayGamesLocalUser localUser { get; } = new PlayGamesLocalUser();
-
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            Console.WriteLine("(achievement " + achievementID + ": " + progress + "%)");
-            callback(localUser.authenticated);
-        }
-
-        public void ReportScore(long score, string board, Action<bool> callback)
-        {
-            Console.WriteLine("(score " + score + " on " + board + ")");
-            callback(localUser.authenticated);
-        }
+        Console.WriteLine("(" + report + ")");
+        callback(localUser.authenticated);
     }
 
-    public class PlayGamesLocalUser
+    public class LocalUser
     {
-        /// <summary>A test sets it to false to play a signed-out player.</summary>
-        public bool authenticated { get; set; }
+        // A test sets it to false to play a signed-out player.
+        public bool authenticated;
 
-        public void Authenticate(Action<bool> callback)
-        {
-            authenticated = true;
-            callback(true);
-        }
+        public void Authenticate(Action<bool> callback) => callback(authenticated = true);
     }
 }
