@@ -54,7 +54,7 @@ public class AudioManager : MonoBehaviour
         foreach(SoundModel s in sounds)
         {
           
-            s.source = gameObject.AddComponent<AudioSource>();
+            if (s.source == null) s.source = gameObject.AddComponent<AudioSource>();
             s.source.clip = s.clip;
             // Unlike Awake, every sound here takes the saved options volume instead of its own
             // volume.
