@@ -27,11 +27,6 @@ public class CircleScript : MonoBehaviour
             rotationSpeed *= -1;
         }
 
-        else
-        {
-            rotationSpeed *= 1;
-        }
-
         StartCoroutine(ChangeRotation());
             
     }

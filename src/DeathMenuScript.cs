@@ -88,10 +88,6 @@ public class DeathMenuScript : MonoBehaviour
             UserDataManager.instance.AddLife();
             HideDeathPanel();
         }
-        else
-        {
-            
-        }
         
     }
 
